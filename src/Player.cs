@@ -1,13 +1,12 @@
 using UnityEngine.Networking;
 using UnityEngine;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Networked health holder; hides the object once health reaches zero.
 /// </summary>
 public class Player : NetworkBehaviour {
 
-	[SyncVarAttribute]
+	[SyncVar]
 	public float HealthValue;
 
 	void Start () {
@@ -67,7 +66,6 @@ public class Player : NetworkBehaviour {
             return HealthValue;
         }
 
-        [param: In]
         set
         {
             SetSyncVar(value, ref HealthValue, 1u);
