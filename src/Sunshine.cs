@@ -61,8 +61,7 @@ public class Sunshine : MonoBehaviour {
 	/// </summary>
 	public Color SuntanColor(float Damage)
 	{
-			Color SunColor = new Color (Time.fixedDeltaTime * (r - sr) * Damage / Max, Time.fixedDeltaTime * (g - sg) * Damage / Max, Time.fixedDeltaTime * (b - sb) * Damage / Max, 0);//set color
-			return SunColor;
+			return new Color (Time.fixedDeltaTime * (r - sr) * Damage / Max, Time.fixedDeltaTime * (g - sg) * Damage / Max, Time.fixedDeltaTime * (b - sb) * Damage / Max, 0);
 	}
 
 }

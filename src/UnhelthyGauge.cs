@@ -12,8 +12,7 @@ public class UnhelthyGauge : NetworkBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		GameObject tmp = GameObject.FindGameObjectWithTag ("UnhealthyUI");
-		circleGauge = tmp.GetComponent<Image> ();
+		circleGauge = GameObject.FindGameObjectWithTag ("UnhealthyUI").GetComponent<Image> ();
 		// Starting health is the full gauge; zero here makes the fill divide by zero.
 		Inithealth = GetComponent<Player> ().HealthValue;
 	}
@@ -36,8 +35,7 @@ public class UnhelthyGauge : NetworkBehaviour {
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool result = default(bool);
-        return result;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

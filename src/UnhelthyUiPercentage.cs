@@ -6,7 +6,6 @@ using UnityEngine.UI;
 /// Shows the local player's health as a short percentage string.
 /// </summary>
 public class UnhelthyUiPercentage : NetworkBehaviour {
-	GameObject tmp;
 	Text text;
 	float InitHealth;
 	GameObject can;
@@ -16,8 +15,7 @@ public class UnhelthyUiPercentage : NetworkBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		tmp = GameObject.FindGameObjectWithTag ("UnhealthyText");
-		text = tmp.GetComponent<Text> ();
+		text = GameObject.FindGameObjectWithTag ("UnhealthyText").GetComponent<Text> ();
 		InitHealth = GetComponent<Player> ().HealthValue;
 
 	}
@@ -61,8 +59,7 @@ public class UnhelthyUiPercentage : NetworkBehaviour {
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool result = default(bool);
-        return result;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
