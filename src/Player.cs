@@ -22,11 +22,11 @@ public class Player : NetworkBehaviour {
 			float distance=(transform.position - spawns[0].transform.position).magnitude;
 			foreach (GameObject spawn in spawns)
 			{
-				float temp=(transform.position - spawn.transform.position).magnitude;
+				float spawnDistance=(transform.position - spawn.transform.position).magnitude;
 				// Strict comparison keeps the first of equally near markers.
-				if(distance > temp)
+				if(distance > spawnDistance)
 				{
-					distance=temp;
+					distance=spawnDistance;
 					shortest=spawn;
 				}
 			}
