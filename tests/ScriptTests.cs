@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // One class: the scene is static, so its tests run one at a time, each on an empty scene.
-public class JobTests : IDisposable {
+public class ScriptTests : IDisposable {
 	readonly List<GameObject> made = new List<GameObject>();
 	GameMaster master;
 	Image gauge;
@@ -203,11 +203,11 @@ public class JobTests : IDisposable {
 			PlayerLoop.Frame();
 		Assert.Equal(100, player.HealthValue);
 		PlayerLoop.Frame();
-		Assert.Equal(roof ? 100 : 100 - 0.02f * 5, player.HealthValue);
+		Assert.Equal(roof ? 100 : 100 - Time.fixedDeltaTime * sunshine.SunDamage, player.HealthValue);
 		Color skin = sunshine.body.material.color;
 		float[] start = { 0.9f, 0.75f, 0.6f }, tan = { 0.6666667f, 0.25882354f, 0.13333333f }, now = { skin.r, skin.g, skin.b };
 		for (int i = 0; i < 3; i++)
-			Assert.Equal(start[i] - (roof ? 0 : 0.02 * (start[i] - tan[i]) * 5 / 100), now[i], 6);
+			Assert.Equal(start[i] - (roof ? 0 : Time.fixedDeltaTime * (start[i] - tan[i]) * sunshine.SunDamage / 100), now[i], 6);
 	}
 
 	[Theory, InlineData(true), InlineData(false)]
