@@ -109,7 +109,7 @@ public class Player : NetworkBehaviour {
             return;
         }
         // Must read the mask first to match the order OnSerialize writes.
-        int localSyncVarDirtyBits = (int)reader.ReadPackedUInt32();
+        uint localSyncVarDirtyBits = reader.ReadPackedUInt32();
         if ((localSyncVarDirtyBits & 1) != 0)
         {
             HealthValue = reader.ReadSingle();
